@@ -387,7 +387,7 @@ public class JetSkiControls : MonoBehaviour
 
             else
             {
-                // The lights run one second apart. LightsControl4 clears LightsCheck and sets
+                // The lights are scheduled once and run one second apart. LightsControl4 sets
                 // StartGame, which starts the clock and the controls.
                 if (LightsCheck)
                 {
@@ -396,6 +396,7 @@ public class JetSkiControls : MonoBehaviour
                     Invoke("LightsControl2", 2.0f);
                     Invoke("LightsControl3", 3.0f);
                     Invoke("LightsControl4", 4.0f);
+                    LightsCheck = false;
                 }
             }
         }
@@ -408,6 +409,7 @@ public class JetSkiControls : MonoBehaviour
                 Invoke("LightsControl2", 2.0f);
                 Invoke("LightsControl3", 3.0f);
                 Invoke("LightsControl4", 4.0f);
+                LightsCheck = false;
             }
         }
         // The clock runs only after the lights and stops once the mission is accomplished.
@@ -418,10 +420,11 @@ public class JetSkiControls : MonoBehaviour
                 TimeLeft -= Time.deltaTime;
             }
         }
-        else if(Advertisement.IsReady("rewardedVideo") && noOfPlay > 0)
+        else if(rewardDialog.activeSelf || (Advertisement.IsReady("rewardedVideo") && noOfPlay > 0 && !GameOver))
         {
             StartGame = false;
             speed = 0.0f;
+            TimeLeft = 0;
             rewardDialog.SetActive(true);
 
         }
@@ -469,9 +472,9 @@ public class JetSkiControls : MonoBehaviour
         {
             if (PlayerPrefs.GetInt("TiltCont") == 0)
             {
-                // With neither turn button held, the lean returns toward 0 in steps of 2. It can
-                // overshoot by up to 1 when tilt is odd.
-                if (!TurnLeftCheck && !TurnRightCheck)
+                // With neither turn button nor turn key held, the lean returns toward 0 in steps of
+                // 2. It can overshoot by up to 1 when tilt is odd.
+                if (!TurnLeftCheck && !TurnRightCheck && !Input.GetKey(KeyCode.A) && !Input.GetKey(KeyCode.D))
                 {
                     if (tilt > 0)
                     {
