@@ -39,7 +39,9 @@ public class RuleTests : RaceTest
         Race.Run(0.06f);
         Assert.Equal(2f, Ski.speed);
         Ski.speed = -5;
-        Race.Run(0.1f);
+        Race.Run(0.06f);
+        Assert.Equal(-2f, Ski.speed);
+        Race.Run(0.04f);
         Assert.Equal(0f, Ski.speed);
     }
 
