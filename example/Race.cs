@@ -84,10 +84,10 @@ public static class Race
         controls.ButtonClick = Make("ButtonClick");
         controls.ButtonClick.AddComponent<AudioSource>();
         controls.Button = new AudioClip();
-        controls.Ring = Make("Ring", false);
-        controls.EnvMod1 = Many("Env1-", 10);
-        controls.EnvMod2 = Many("Env2-", 10);
-        controls.EnvMod3 = Many("Env3-", 10);
+        controls.Ring = Make("Ring");
+        controls.EnvMod1 = Many("Env1-", 10, true);
+        controls.EnvMod2 = Many("Env2-", 10, true);
+        controls.EnvMod3 = Many("Env3-", 10, true);
         controls.InsPositions = SpawnRoots(1);
         controls.InsPositionsM2 = SpawnRoots(2);
         controls.InsPositionsM3 = SpawnRoots(3);

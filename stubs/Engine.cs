@@ -35,17 +35,11 @@ namespace UnityEngine
                 Send(b, "Awake");
                 Send(b, "Start");
             }
-            foreach (MonoBehaviour b in behaviours.ToList())
+            if (Time.timeScale > 0)
             {
-                if (Time.timeScale > 0)
-                {
-                    Send(b, "FixedUpdate");
-                }
+                behaviours.ToList().ForEach(b => Send(b, "FixedUpdate"));
             }
-            foreach (MonoBehaviour b in behaviours.ToList())
-            {
-                Send(b, "Update");
-            }
+            behaviours.ToList().ForEach(b => Send(b, "Update"));
             foreach (var due in invokes.Where(i => i.due <= Time.time + 1e-6).ToList())
             {
                 invokes.Remove(due);
