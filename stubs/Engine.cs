@@ -60,6 +60,7 @@ namespace UnityEngine
         {
             objects.Clear();
             behaviours.Clear();
+            started.Clear();
             invokes.Clear();
         }
     }
