@@ -454,7 +454,7 @@ public class JetSkiControls : MonoBehaviour
 
     void FixedUpdate()
     {
-		if (Input.GetKeyDown (KeyCode.Escape)) { 
+		if (Input.GetKey (KeyCode.Escape)) { 
 			Application.Quit ();
 		}
         // Movement goes through Rigidbody.MovePosition so that collisions still register. A

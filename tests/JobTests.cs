@@ -163,6 +163,10 @@ public class JobTests : RaceTest
         Assert.Equal(0f, Ski.speed);
         Assert.True(Ski.rewardDialog.activeSelf);
         Assert.False(Ski.GameOver);
+        Ski.watchToResume();
+        Advertisement.ready = false;
+        Race.Run(1);
+        Assert.Equal(10f, Ski.TimeLeft);
     }
 
     [Fact]
