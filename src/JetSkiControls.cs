@@ -698,7 +698,7 @@ public class JetSkiControls : MonoBehaviour
     public void RingInstantiation()
     {
         
-            GameObject InsRing = Instantiate(Ring, InsPos[count].position, InsPos[count].rotation);
+            Instantiate(Ring, InsPos[count].position, InsPos[count].rotation);
             count++;
         
  
@@ -880,8 +880,7 @@ public class JetSkiControls : MonoBehaviour
         Time.timeScale = 1;
         ButtonClick.GetComponent<AudioSource>().PlayOneShot(Button, 1.0f);
         // This reloads the current scene by build index, so Start runs again with fresh state.
-        int level = Application.loadedLevel;
-        SceneManager.LoadScene(level);
+        SceneManager.LoadScene(Application.loadedLevel);
         
     }
     public void NextLevel()
